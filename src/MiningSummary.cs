@@ -1,0 +1,8 @@
+namespace XMRMinerMonitor
+{
+    public class MiningSummary
+    {
+        public decimal LastBalance { get; set; }
+        public decimal CurrentBalance { get; set; }
+    }
+}

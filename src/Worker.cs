@@ -1,0 +1,7 @@
+namespace XMRMinerMonitor
+{
+    public class Worker
+    {
+        public string WorkerName { get; set; }
+    }
+}
