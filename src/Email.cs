@@ -55,7 +55,7 @@ namespace XMRMinerMonitor
             // out.
             try
             {
-                MailMessage mail = new MailMessage();
+                using MailMessage mail = new MailMessage();
                 mail.To.Add(address);
                 mail.From = new MailAddress(address);
                 mail.Subject = Subject;
@@ -64,7 +64,7 @@ namespace XMRMinerMonitor
                 // hh with tt gives a 12-hour clock in local time.
                 mail.Body += String.Format("\n\n\nMessage Generated at {0:yyyy-MM-dd hh:mm:ss tt}", DateTime.Now);
 
-                SmtpClient smtp = new SmtpClient(server, port);
+                using SmtpClient smtp = new SmtpClient(server, port);
                 smtp.Send(mail);
             }
             catch (Exception)
