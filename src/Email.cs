@@ -33,7 +33,7 @@ namespace XMRMinerMonitor
             // A payout shows as a drop in balance, so LastBalance minus CurrentBalance is the paid
             // amount, e.g. 1.250 - 0.050 gives 1.200.
             string emailbody = String.Format("A payout of approximately {0:N3} XMR was detected.\n", summary.LastBalance - summary.CurrentBalance);
-            SendEmail(String.Format("XMR Miner Monitor: Payout Detected"), emailbody);
+            SendEmail("XMR Miner Monitor: Payout Detected", emailbody);
 
         }
 
